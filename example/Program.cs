@@ -150,14 +150,16 @@ public static class Program
         var portal = g.AddComponent<Portal>();
         portal.sceneToLoad = scene;
         portal.isDynamicPortal = dynamic;
-        g.AddComponent<CircleCollider2D>().isTrigger = true;
+        var collider = g.AddComponent<CircleCollider2D>();
+        collider.isTrigger = true;
+        collider.radius = 1;
         return portal;
     }
 
     static void Spawn()
     {
         Camera();
-        var player = Make("Player", 0, -2, "Player");
+        var player = Make("Player", 0, 0, "Player");
         player.AddComponent<Rigidbody2D>();
         player.AddComponent<CircleCollider2D>();
         player.AddComponent<PlayerMove>();
@@ -167,7 +169,7 @@ public static class Program
         var visual = player.AddComponent<AttackVisual>();
         player.AddComponent<PlayerPersistent>();
         player.AddComponent<PlayerDeath>();
-        var effect = Make("AttackEffect", 0, -2, parent: player);
+        var effect = Make("AttackEffect", parent: player);
         visual.attackAnimator = effect.AddComponent<Animator>();
         visual.attackAnimator.clipEvent = "EndAttack";
         visual.playerAttack = attack;
