@@ -150,10 +150,15 @@ public static class Program
         var portal = g.AddComponent<Portal>();
         portal.sceneToLoad = scene;
         portal.isDynamicPortal = dynamic;
-        var collider = g.AddComponent<CircleCollider2D>();
+        Trigger(g);
+        return portal;
+    }
+
+    static void Trigger(GameObject portal)
+    {
+        var collider = portal.AddComponent<CircleCollider2D>();
         collider.isTrigger = true;
         collider.radius = 1;
-        return portal;
     }
 
     static void Spawn()
@@ -208,10 +213,10 @@ public static class Program
         spawner.enemyPrefab = enemy;
         spawner.portalPrefab = Host.Prefab("ExitPortal");
         MakePortal(spawner.portalPrefab, "Spawn", true);
-        var back = Make("ReturnPortal", -6, -2);
+        var back = Make("ReturnPortal", 0, -8);
         var returnPortal = back.AddComponent<ReturnPortal>();
         returnPortal.returnScene = "Spawn";
         returnPortal.exactReturnPosition = new Vector2(3, -4);
-        back.AddComponent<CircleCollider2D>().isTrigger = true;
+        Trigger(back);
     }
 }

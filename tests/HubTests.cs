@@ -95,7 +95,7 @@ public class HubTests
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Same(player, GameObject.FindGameObjectWithTag("Player"));
         Assert.Same(hud, GameObject.FindGameObjectWithTag("PersistentUI"));
-        player.transform.position = new Vector3(-6, -2, 0);
+        player.transform.position = new Vector3(0, -8, 0);
         Program.Command("2");
         Assert.Equal("Spawn", SceneManager.GetActiveScene().name);
         Assert.Same(player, Assert.Single(GameObject.FindGameObjectsWithTag("Player")));
