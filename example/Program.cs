@@ -212,7 +212,7 @@ public static class Program
         var spawner = Make("EnemySpawner").AddComponent<EnemySpawner>();
         spawner.enemyPrefab = enemy;
         spawner.portalPrefab = Host.Prefab("ExitPortal");
-        MakePortal(spawner.portalPrefab, "Spawn", true);
+        MakePortal(spawner.portalPrefab, null, true);
         var back = Make("ReturnPortal", 0, -8);
         var returnPortal = back.AddComponent<ReturnPortal>();
         returnPortal.returnScene = "Spawn";

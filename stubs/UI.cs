@@ -68,6 +68,7 @@ namespace UnityEngine.Tilemaps
 
         public bool HasTile(Vector3Int position) => tiles.ContainsKey(position);
         public void SetTile(Vector3Int position, Tile tile) => tiles[position] = tile;
+        public Tile GetTile(Vector3Int position) => tiles.GetValueOrDefault(position);
 
         public override string ToString() => $"Tilemap {tiles.Count} tiles";
     }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
@@ -65,12 +67,17 @@ public class HubTests
         var ground = Play.Get<Tilemap>("Ground");
         Assert.Equal("Tilemap 121 tiles", ground.ToString());
         Assert.True(ground.HasTile(new Vector3Int(-5, -7, 0)) && ground.HasTile(new Vector3Int(5, 3, 0)));
+        var first = Cells().Select(ground.GetTile).ToList();
         Program.Command("D 4");
         Assert.Equal("Tilemap 121 tiles", ground.ToString());
         Program.Command("D 12");
         Assert.Equal("Tilemap 132 tiles", ground.ToString());
         Assert.True(ground.HasTile(new Vector3Int(6, -2, 0)));
+        Assert.Equal(first, Cells().Select(ground.GetTile));
     }
+
+    static IEnumerable<Vector3Int> Cells() =>
+        Enumerable.Range(-5, 11).SelectMany(x => Enumerable.Range(-7, 11).Select(y => new Vector3Int(x, y, 0)));
 
     [Fact]
     public void HudFollowsHealthAndEnergy()

@@ -56,6 +56,7 @@ public class LevelTests
         Assert.Equal(3, outsideEdge.GetComponent<Health>().currentHealth);
         Assert.Equal(3, behind.GetComponent<Health>().currentHealth);
         Assert.Equal(3, far.GetComponent<Health>().currentHealth);
+        Assert.Equal(3, player.GetComponent<Health>().currentHealth);
     }
 
     [Fact]
