@@ -117,16 +117,16 @@ public static class Program
         return g;
     }
 
-    static T Text<T>(string name, GameObject parent = null, string tag = "Untagged") where T : Component, new() =>
+    static T Widget<T>(string name, GameObject parent = null, string tag = "Untagged") where T : Component, new() =>
         Make(name, 0, 0, tag, parent).AddComponent<T>();
 
     static void Menu()
     {
         var menu = Make("Canvas").AddComponent<MenuSceneManager>();
-        menu.startButton = Text<Button>("Start");
-        menu.resetButton = Text<Button>("Reset");
-        menu.quitButton = Text<Button>("Quit");
-        Text<TextMeshProUGUI>("ResetText");
+        menu.startButton = Widget<Button>("Start");
+        menu.resetButton = Widget<Button>("Reset");
+        menu.quitButton = Widget<Button>("Quit");
+        Widget<TextMeshProUGUI>("ResetText");
     }
 
     static void Camera()
@@ -183,11 +183,11 @@ public static class Program
 
         var hud = Make("HUD", 0, 0, "PersistentUI");
         hud.AddComponent<DontDestroyOnLoad>();
-        hud.AddComponent<HealthUI>().healthSlider = Text<Slider>("HealthBar", hud);
+        hud.AddComponent<HealthUI>().healthSlider = Widget<Slider>("HealthBar", hud);
         var energy = hud.AddComponent<EnergyUI>();
-        energy.energySlider = Text<Slider>("EnergyBar", hud);
-        energy.energyText = Text<TextMeshProUGUI>("EnergyText", hud);
-        Text<TextMeshProUGUI>("Prompt", Make("PromptCanvas"), "UI_Prompt");
+        energy.energySlider = Widget<Slider>("EnergyBar", hud);
+        energy.energyText = Widget<TextMeshProUGUI>("EnergyText", hud);
+        Widget<TextMeshProUGUI>("Prompt", Make("PromptCanvas"), "UI_Prompt");
 
         var portal2 = MakePortal(Make("Portal2", -6, -2), "Level1", false);
         MakePortal(Make("Portal1", 6, -2), "Level1", true);
