@@ -40,17 +40,17 @@ public static class Program
     public static void Command(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string rest = words.Length > 1 ? line.Trim().Substring(words[0].Length).Trim() : "";
-        if (words.FirstOrDefault() == "show")
+        string verb = words.FirstOrDefault(), rest = words.Length > 1 ? line.Trim().Substring(verb.Length).Trim() : "";
+        if (verb == "show")
         {
             Show();
             return;
         }
-        if (words.FirstOrDefault() == "select" || words.FirstOrDefault() == "press")
+        if (verb == "select" || verb == "press")
         {
             var target = GameObject.Find(rest);
             if (target == null) Console.WriteLine("No active object " + rest);
-            else if (words[0] == "select") target.SendMessage("OnDrawGizmosSelected");
+            else if (verb == "select") target.SendMessage("OnDrawGizmosSelected");
             else
             {
                 target.GetComponent<Button>()?.onClick.Invoke();

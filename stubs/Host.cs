@@ -39,8 +39,16 @@ namespace UnityEngine
         // One frame of 0.02 s.
         public static void Step()
         {
-            foreach (var c in Live().Where(c => !c.awoken)) Call(c, "Awake", () => c.awoken = true);
-            foreach (var c in Live().Where(c => c.awoken && !c.started)) Call(c, "Start", () => c.started = true);
+            foreach (var c in Live().Where(c => !c.awoken && Alive(c)))
+            {
+                c.awoken = true;
+                Call(c, "Awake");
+            }
+            foreach (var c in Live().Where(c => c.awoken && !c.started && Alive(c)))
+            {
+                c.started = true;
+                Call(c, "Start");
+            }
             Each("FixedUpdate");
             foreach (var body in Live().OfType<Rigidbody2D>())
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
@@ -72,8 +80,11 @@ namespace UnityEngine
 
         internal static void Send(GameObject target, string message, object argument = null)
         {
-            foreach (var c in target.components.ToList()) Call(c, message, null, argument);
+            foreach (var c in target.components.ToList()) Call(c, message, argument);
         }
+
+        // Only scripts on active objects that are not destroyed get messages, OnDestroy aside.
+        static bool Alive(Component c) => !c.destroyed && c.gameObject.activeInHierarchy;
 
         static void Each(string message)
         {
@@ -81,10 +92,9 @@ namespace UnityEngine
         }
 
         // Messages go to private methods found by name; an exception in one script is printed and the frame goes on.
-        static void Call(Component c, string message, Action before = null, object argument = null)
+        static void Call(Component c, string message, object argument = null)
         {
-            if (message != "OnDestroy" && (c.destroyed || !c.gameObject.activeInHierarchy)) return;
-            before?.Invoke();
+            if (message != "OnDestroy" && !Alive(c)) return;
             var key = (c.GetType(), message);
             if (!methods.TryGetValue(key, out var method))
                 methods[key] = method = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
