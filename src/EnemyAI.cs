@@ -25,6 +25,7 @@ public class EnemyAI : MonoBehaviour
         if (player == null)
         {
             player = GameObject.FindGameObjectWithTag("Player")?.transform;
+            if (player != null) playerHealth = player.GetComponent<Health>();
             return;
         }
 

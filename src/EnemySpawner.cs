@@ -30,6 +30,12 @@ public class EnemySpawner : MonoBehaviour
     void Update()
     {
         if (!isSpawning) return;
+
+        if (player == null)
+        {
+            player = GameObject.FindGameObjectWithTag("Player")?.transform;
+            return;
+        }
         
         timer += Time.deltaTime;
         

@@ -20,6 +20,7 @@ public class EnergyUI : MonoBehaviour
 
     void Update()
     {
+        if (playerEnergy == null) Start();
         if (playerEnergy != null && energySlider != null && energyText != null)
         {
             // maxValue is set before value because the idol raises maxEnergy and the slider clamps

@@ -18,6 +18,7 @@ public class HealthUI : MonoBehaviour
 
     void Update()
     {
+        if (playerHealth == null) Start();
         if (playerHealth != null && healthSlider != null)
         {
             // Both are reapplied every frame, so a change to maxHealth shows on the next update.

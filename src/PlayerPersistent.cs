@@ -7,15 +7,13 @@ public class PlayerPersistent : MonoBehaviour
     {
         // Если уже есть игрок с таким тегом - уничтожаем новый
         GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
-        // Every Player-tagged object after the first in the search result is destroyed; this one
-        // is then carried across scene loads.
+        // With another Player-tagged object present this one is the newcomer and is destroyed;
+        // otherwise it is carried across scene loads.
         if (players.Length > 1)
         {
             // Оставляем только первый созданный
-            for (int i = 1; i < players.Length; i++)
-            {
-                Destroy(players[i]);
-            }
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(gameObject);
     }

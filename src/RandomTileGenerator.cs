@@ -21,7 +21,7 @@ public class RandomTileGenerator : MonoBehaviour
     {
         if (player == null)
         {
-            player = GameObject.FindGameObjectWithTag("Player").transform;
+            player = GameObject.FindGameObjectWithTag("Player")?.transform;
             return;
         }
 

@@ -19,8 +19,9 @@ public class SacrificePrompt : MonoBehaviour
     
 void FindUI()
 {
-    // Only the first object tagged UI_Prompt is used; it starts hidden.
-    GameObject promptObj = GameObject.FindGameObjectWithTag("UI_Prompt");
+    // Only the first object tagged UI_Prompt is used, found even when another prompt has already
+    // hidden it; it starts hidden.
+    GameObject promptObj = System.Array.Find(FindObjectsOfType<Transform>(true), t => t.CompareTag("UI_Prompt"))?.gameObject;
     if (promptObj != null)
     {
         promptText = promptObj.GetComponent<TextMeshProUGUI>();

@@ -90,6 +90,12 @@ public class HubTests
         Assert.Equal((2f, 3f), (Play.Get<Slider>("HealthBar").value, Play.Get<Slider>("HealthBar").maxValue));
         Assert.Equal((25f, 30f), (Play.Get<Slider>("EnergyBar").value, Play.Get<Slider>("EnergyBar").maxValue));
         Assert.Equal("25/30", Play.Get<TextMeshProUGUI>("EnergyText").text);
+        player.GetComponent<Health>().TakeDamage(2);
+        Program.Command("2");
+        Program.Command("press Start");
+        Program.Command("2");
+        Assert.Equal(3f, Play.Get<Slider>("HealthBar").value);
+        Assert.Equal("0/20", Play.Get<TextMeshProUGUI>("EnergyText").text);
     }
 
     [Fact]

@@ -40,6 +40,9 @@ public class IdolTests
         Assert.Equal(10, idol.currentCost);
         Program.Command("S 20");
         Assert.Null(GameObject.Find("Prompt"));
+        new GameObject("Idol2") { transform = { position = player.transform.position } }.AddComponent<SacrificePrompt>().idolGrowth = idol;
+        Program.Command("");
+        Assert.NotNull(GameObject.Find("Prompt"));
     }
 
     [Fact]

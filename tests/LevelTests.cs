@@ -24,6 +24,17 @@ public class LevelTests
         return enemy;
     }
 
+    // The player is gone at the frame's end, and a new one stands at (x, y).
+    GameObject ReplacePlayer(float x, float y)
+    {
+        Object.Destroy(player);
+        Program.Command("");
+        var hero = new GameObject("Hero") { tag = "Player" };
+        hero.transform.position = new Vector3(x, y, 0);
+        hero.AddComponent<Health>();
+        return hero;
+    }
+
     static void ClickAt(float x, float y)
     {
         var camera = Camera.main.transform.position;
@@ -94,6 +105,9 @@ public class LevelTests
         Assert.Equal(2, health.currentHealth);
         Program.Command("15");
         Assert.Equal(1, health.currentHealth);
+        var hero = ReplacePlayer(0, 0);
+        Program.Command("60");
+        Assert.Equal(2, hero.GetComponent<Health>().currentHealth);
     }
 
     [Fact]
@@ -142,6 +156,15 @@ public class LevelTests
         Assert.Equal("Spawn", portal.GetComponent<Portal>().sceneToLoad);
         Program.Command("D 20");
         Assert.Equal("Spawn", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void WavesSpawnAroundAPlayerWhoReplacedTheOldOne()
+    {
+        player.transform.position = new Vector3(5, 0, 0);
+        ReplacePlayer(0, 0);
+        FramesUntilEnemies(1);
+        Assert.Equal(15f, GameObject.FindGameObjectWithTag("Enemy").transform.position.magnitude, 3);
     }
 
     [Fact]
