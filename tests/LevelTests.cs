@@ -24,13 +24,12 @@ public class LevelTests
         return enemy;
     }
 
-    // The player is gone at the frame's end, and a new one stands at (x, y).
-    GameObject ReplacePlayer(float x, float y)
+    // The player is gone at the frame's end, and a new one stands at the origin.
+    GameObject ReplacePlayer()
     {
         Object.Destroy(player);
         Program.Command("");
         var hero = new GameObject("Hero") { tag = "Player" };
-        hero.transform.position = new Vector3(x, y, 0);
         hero.AddComponent<Health>();
         return hero;
     }
@@ -105,7 +104,7 @@ public class LevelTests
         Assert.Equal(2, health.currentHealth);
         Program.Command("15");
         Assert.Equal(1, health.currentHealth);
-        var hero = ReplacePlayer(0, 0);
+        var hero = ReplacePlayer();
         Program.Command("60");
         Assert.Equal(2, hero.GetComponent<Health>().currentHealth);
     }
@@ -162,7 +161,7 @@ public class LevelTests
     public void WavesSpawnAroundAPlayerWhoReplacedTheOldOne()
     {
         player.transform.position = new Vector3(5, 0, 0);
-        ReplacePlayer(0, 0);
+        ReplacePlayer();
         FramesUntilEnemies(1);
         Assert.Equal(15f, GameObject.FindGameObjectWithTag("Enemy").transform.position.magnitude, 3);
     }
