@@ -9,7 +9,6 @@ public class EnemyEnergyReward : MonoBehaviour
     /// </summary>
     public void GiveEnergy()
     {
-        var player = FindObjectOfType<EnergyStorage>();
-        player.Add(energyReward);
+        FindObjectOfType<EnergyStorage>().Add(energyReward);
     }
 }
