@@ -122,7 +122,7 @@ public class EnemySpawner : MonoBehaviour
             portalComponent.sceneToLoad = "Spawn"; // Сцена первого прохождения
         }
         
-        Debug.Log($"Портал для возврата создан рядом с игроком");
+        Debug.Log("Портал для возврата создан рядом с игроком");
     }
 }
 
