@@ -50,7 +50,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => Host.Live().OfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
-            (includeInactive ? Host.objects : Host.Active()).SelectMany(g => g.components).OfType<T>().ToArray();
+            (includeInactive ? Host.objects.SelectMany(g => g.components) : Host.Live()).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
